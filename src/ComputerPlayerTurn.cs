@@ -46,10 +46,10 @@ namespace StopGame
 
         public void RollDice()
         {
-            mDie1 = Utility.RollDie();
-            mDie2 = Utility.RollDie();
-            mDie3 = Utility.RollDie();
-            mDie4 = Utility.RollDie();
+            mDie1 = Utility.Utility.RollDie();
+            mDie2 = Utility.Utility.RollDie();
+            mDie3 = Utility.Utility.RollDie();
+            mDie4 = Utility.Utility.RollDie();
 
             mDieRollerUc.Set4Dice(mDie1, mDie2, mDie3, mDie4, EndRollAction);
         }

@@ -169,7 +169,7 @@ namespace StopGame
             string redStr = (RedPiece != null) ? RedPiece.ToString() : "null";
             string whiteStr = (WhitePiece != null) ? WhitePiece.ToString() : "null";
             string blueStr = (BluePiece != null) ? BluePiece.ToString() : "null";
-            string lineStr = (mLine != null) ? Utility.WhRectToString(mLine) : "null";
+            string lineStr = (mLine != null) ? Utility.Utility.WhRectToString(mLine) : "null";
 
             return "Red=" + redStr + ", White=" + whiteStr + ", Blue=" + blueStr + ", Line=" + lineStr;
         }
@@ -180,7 +180,7 @@ namespace StopGame
         /// </summary>
         public void Draw(Canvas aCanvas)
         {
-            if (Utility.FindObject(aCanvas, mLine) is Rectangle == false)
+            if (Utility.Utility.FindObject(aCanvas, mLine) is Rectangle == false)
             {
                 aCanvas.Children.Add(mLine);
                 Canvas.SetLeft(mLine, mLineX);

@@ -39,10 +39,11 @@ namespace StopGame
         }
 
         /// <summary>
-        /// colTaken remembers a column newly chosen during this roll. That way a second die counts
-        /// it toward the limit of 3 bordered columns. It is set only while still below 1, and never
-        /// for a column this side already borders. With 4 and 7 bordered and colTaken 9, a die of
-        /// 10 is refused.
+        /// colTaken remembers a column newly chosen during this roll. That way a second die on
+        /// another column counts it toward the limit of 3 bordered columns, while a second die on
+        /// the same column passes as if it were bordered. It is set only while still below 1, and
+        /// never for a column this side already borders. With 4 and 7 bordered and colTaken 9, a
+        /// die of 10 is refused and a die of 9 passes.
         /// </summary>
         internal bool CheckPiece(int aDie, Player.Side curSide, ref int colTaken, out string aErrmsg)
         {
@@ -54,7 +55,7 @@ namespace StopGame
                 return false;
             }
 
-            int borderCount = GetBorderedColumns(curSide, colTaken).Count;
+            int borderCount = GetBorderedColumns(curSide, (colTaken == aDie) ? -1 : colTaken).Count;
             bool answer = col.CheckPiece(curSide, borderCount, out aErrmsg);
 
             if ((answer == true) && col.IsBordered(curSide) == false && colTaken < 1)

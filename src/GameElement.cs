@@ -27,7 +27,7 @@ namespace StopGame
             RedPiece = null;
             WhitePiece = null;
             BluePiece = null;
-            mLine = new Rectangle() { Name = "line" + 0 + "," + 0, Width = LINE_WIDTH, Height = LINE_HEIGHT };
+            mLine = new Rectangle() { Name = "line" + 0 + "_" + 0, Width = LINE_WIDTH, Height = LINE_HEIGHT };
             mLineX = 0;
             mLineY = 0;
         }

@@ -33,6 +33,7 @@ namespace StopGame
             // Targets by name, so the ellipse must carry a Name that resolves where the storyboard
             // begins.
             Storyboard.SetTargetName(myAnimation, aEllipse.Name);
+            Storyboard.SetTargetProperty(myAnimation, new PropertyPath(UIElement.OpacityProperty));
 
             DoubleAnimation myAnimation2 = new DoubleAnimation();
             myAnimation2.From = 0.0;
@@ -42,6 +43,7 @@ namespace StopGame
 
             powerUpSboard.Children.Add(myAnimation2);
             Storyboard.SetTargetName(myAnimation2, aEllipse.Name);
+            Storyboard.SetTargetProperty(myAnimation2, new PropertyPath(UIElement.OpacityProperty));
         }
         private void myanim_Completed(object sender, EventArgs e)
         {

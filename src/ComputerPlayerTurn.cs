@@ -65,8 +65,8 @@ namespace StopGame
 
             // The pairings must be in mLbDice before SetWeights reads them, so mSetSelectionChoice
             // has to run first.
-            int reioindex = SetWeights();
-            DelayedAction.DelayedCall(ChooseMove, reioindex, 1000);
+            int bestIndex = SetWeights();
+            DelayedAction.DelayedCall(ChooseMove, bestIndex, 1000);
         }
 
         /// <summary>

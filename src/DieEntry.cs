@@ -90,10 +90,10 @@ namespace StopGame
                 return;
             }
             string msg;
-            int Weight=-1;
-            // The same Weight, starting at -1, is passed by ref to both checks.
-            bool b1=aBoard.CheckPiece(aDie1,aCurSide,ref Weight,out msg);
-            bool b2=aBoard.CheckPiece(aDie2,aCurSide,ref Weight,out msg);
+            int colTaken=-1;
+            // The same colTaken, starting at -1, is passed by ref to both checks.
+            bool b1=aBoard.CheckPiece(aDie1,aCurSide,ref colTaken,out msg);
+            bool b2=aBoard.CheckPiece(aDie2,aCurSide,ref colTaken,out msg);
             Brush brush1 = (b1) ? Brushes.Green : Brushes.Black;
             int fontSize1 = (b1) ? OkaySize : UnusedSize;
             Brush brush2 = (b2) ? Brushes.Green : Brushes.Black;

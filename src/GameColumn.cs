@@ -54,8 +54,8 @@ namespace StopGame
 
             // Three extra row heights leave room for the header. Column 7 gets (12 + 3) * 30 = 450
             // px.
-            int mBorderHeight = (rows + 3) * ROW_SEP_HEIGHT;
-            mBorder = new Rectangle() { Width = 100, Height = mBorderHeight, Stroke = Brushes.Black };
+            int borderHeight = (rows + 3) * ROW_SEP_HEIGHT;
+            mBorder = new Rectangle() { Width = 100, Height = borderHeight, Stroke = Brushes.Black };
             // ROW_MAX (15) is used here as a pixel offset.
             mBorderX = X - ROW_MAX;
             // Shorter columns are pushed down by half their missing rows so they line up around

@@ -443,28 +443,28 @@ namespace StopGame
         /// <summary>
         /// out aEl is null unless SUCCESS is returned.
         /// </summary>
-        private FailReason AddPiece(int aDie1, Player.Side aSide, out GamePiece aEl)
+        private FailReason AddPiece(int aDie, Player.Side aSide, out GamePiece aEl)
         {
             aEl = null;
 
-            // Check if the die1 piece is free to move
-            string aReason;
+            // Check if the die's piece is free to move
+            string reason;
             // -1 is passed in by ref, and GameBoard may change it.
-            int aProbNum = -1;
-            if (!mBoard.CheckPiece(aDie1, aSide, ref aProbNum, out aReason))
+            int colTaken = -1;
+            if (!mBoard.CheckPiece(aDie, aSide, ref colTaken, out reason))
             {
                 // These compare the exact text GameBoard reports, so any change to its wording
                 // turns that case into PROGRAM_ERROR.
-                if (aReason == "All Borders are already selected")
+                if (reason == "All Borders are already selected")
                     return FailReason.MAX_SELECTED;
-                else if (aReason == "Column is full")
+                else if (reason == "Column is full")
                     return FailReason.LOCKED_COLUMN;
 
                 return FailReason.PROGRAM_ERROR;
             }
 
             // Add this piece
-            if (!mBoard.AddPiece(aDie1, aSide, out aReason, out aEl))
+            if (!mBoard.AddPiece(aDie, aSide, out reason, out aEl))
             {
                 return FailReason.PROGRAM_ERROR;
             }
@@ -741,10 +741,10 @@ namespace StopGame
             // Display the current player's color
             TitleLbl.Content = mPlayers[mCurPlayerIdx].Owner.ToString() + " TURN";
         }
-        private void SetListBox(GameState mState)
+        private void SetListBox(GameState aState)
         {
             // Set visibility of listbox 
-            if (mState == GameState.DO_DETAILS)
+            if (aState == GameState.DO_DETAILS)
             {
                 // Move choices are visible only in DO_DETAILS. Hidden, unlike Collapsed, keeps
                 // their layout space.

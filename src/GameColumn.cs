@@ -369,7 +369,7 @@ namespace StopGame
         {
             // The header and border are added only once and start hidden. Later calls only redraw
             // the rows.
-            if (Utility.Utility.FindObject(aCanvas, mColumnHeader) is TextBlock == false)
+            if (Utility.Utility.FindObject(aCanvas, mColumnHeader) == null)
             {
                 aCanvas.Children.Add(mColumnHeader);
                 Canvas.SetLeft(mColumnHeader, mHeaderX);

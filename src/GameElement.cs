@@ -180,7 +180,7 @@ namespace StopGame
         /// </summary>
         public void Draw(Canvas aCanvas)
         {
-            if (Utility.Utility.FindObject(aCanvas, mLine) is Rectangle == false)
+            if (Utility.Utility.FindObject(aCanvas, mLine) == null)
             {
                 aCanvas.Children.Add(mLine);
                 Canvas.SetLeft(mLine, mLineX);

@@ -162,14 +162,14 @@ namespace StopGame
         {
             // Each element is added only when FindObject returns nothing for it, so repeated Draw
             // calls do not add it twice. X and Y are applied only on that first add.
-            if (Utility.Utility.FindObject(aCanvas, mPieceShape) as Ellipse == null)
+            if (Utility.Utility.FindObject(aCanvas, mPieceShape) == null)
             {
                 aCanvas.Children.Add(mPieceShape);
                 Canvas.SetLeft(mPieceShape, X);
                 Canvas.SetTop(mPieceShape, Y);
             }
 
-            if (Utility.Utility.FindObject(aCanvas, mInnerText) as TextBlock == null && St != State.NONE) //only add the inner text if a state is set
+            if (Utility.Utility.FindObject(aCanvas, mInnerText) == null && St != State.NONE) //only add the inner text if a state is set
             {
                 aCanvas.Children.Add(mInnerText);
                 Canvas.SetLeft(mInnerText, mInnerX);

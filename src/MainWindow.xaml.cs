@@ -53,7 +53,7 @@ namespace StopGame
             WinGameMessage.Height = double.NaN;
 
             // Set-up functions for when user-clicks DieSection
-            roller.Init((Action)TopButtonAction, (Action)BottomButtonAction);
+            roller.Init(TopButtonAction, BottomButtonAction);
 
             // Setting ItemsSource can raise SelectionChanged, and the guard stops that from being
             // taken as a move.
@@ -161,7 +161,7 @@ namespace StopGame
 
             WinCommon.Arg1ExceptionLogging(
                 new Arg1Action(SelectionChangedAction),
-                (object)selItem,
+                selItem,
                 "lbDice_SelectionChanged",
                 "ListBox item selected");
         }

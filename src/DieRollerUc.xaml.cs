@@ -214,15 +214,6 @@ namespace StopGame
         public void Set4Dice(int v1, int v2, int v3, int v4, Action<object> aEndDie1)
         {
             Tuple<int, int, int, int> lValue = new Tuple<int, int, int, int>(v1, v2, v3, v4);
-            
-            DoubleAnimation myAnimation = new DoubleAnimation();
-            myAnimation.From = 0.0;
-            myAnimation.To = 1.0;
-            myAnimation.Duration = new Duration(TimeSpan.FromSeconds(0.2));
-            myAnimation.AutoReverse = true;
-            myAnimation.RepeatBehavior = new RepeatBehavior(2);
-            myAnimation.FillBehavior = FillBehavior.Stop;
-            PropertyPath p1 = new PropertyPath(Image.OpacityProperty);
 
             if (v1 > 0)
             {

@@ -64,10 +64,9 @@ namespace StopGame
             // The header sits 60 px above the first row, and the border 20 px above the header.
             mHeaderY = y - 60;
             mBorderY = mHeaderY - 20;
-            int elementX = X;
             for (int iRow = 0; iRow < rows; iRow++)
             {
-                GameElement element = new GameElement(null, null, null, elementX, y);
+                GameElement element = new GameElement(null, null, null, X, y);
                 mRows.Add(element);
                 y += ROW_SEP_HEIGHT;
             }

@@ -297,7 +297,7 @@ namespace StopGame
         {
             // A relative path resolves against the current working directory and opens with the
             // shell's handler for .htm.
-            Process p = Process.Start("Web\\instructions.htm");
+            Process.Start("Web\\instructions.htm");
         }
         #endregion
 
@@ -341,8 +341,6 @@ namespace StopGame
             // Draw board (to show move)
             mBoard.Draw(GameArea);
 
-            // Show mouse has done what it can
-            Player.Side curSide = GetCurrentSide();
             // With no arguments the dice display is reset, and SELECT lets the player roll again
             // or stop.
             roller.Set4Dice();
@@ -370,9 +368,6 @@ namespace StopGame
         //--------------------
         private void FailMove(FailReason rslt)
         {
-            // Show mouse has done what it can
-            Player.Side curSide = GetCurrentSide();
-
             // Play bzzt sound
             SoundManager.StartSound("bzzt");
 
@@ -396,21 +391,18 @@ namespace StopGame
         private FailReason AddPieces(int aDie1, int aDie2, Player.Side aSide)
         {
             GamePiece p1, p2;
-            Ellipse shape1, shape2;
 
             FailReason res1 = AddPiece(aDie1, aSide, out p1);
             if ( res1 == FailReason.SUCCESS)
             {
-                shape1 = p1.mPieceShape;
                 // Each placed piece blinks three times to show the move.
-                Animations.BlinkShape(this, shape1, 3);
+                Animations.BlinkShape(this, p1.mPieceShape, 3);
             }
 
             FailReason res2 = AddPiece(aDie2, aSide, out p2);
             if (res2 == FailReason.SUCCESS)
             {
-                shape2 = p2.mPieceShape;
-                Animations.BlinkShape(this, shape2, 3);
+                Animations.BlinkShape(this, p2.mPieceShape, 3);
             }
 
             FailReason ret;
